@@ -1,0 +1,8 @@
+namespace DropNet.Authenticators
+{
+    public enum OAuth2AuthorizationFlow
+	{
+		Token,
+		Code
+	}
+}
