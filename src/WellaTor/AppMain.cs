@@ -42,7 +42,7 @@ namespace WellaTor
                     UIStringTable.UILanguage = UILanguage.Chinese_tradition;
                     break;
                 case "zh-Hans":
-                    UIStringTable.UILanguage = UILanguage.Chinese_tradition;
+                    UIStringTable.UILanguage = UILanguage.Chinese_simple;
                     break;
                 case "ja-JP":
                     UIStringTable.UILanguage = UILanguage.Janpanse;
@@ -60,16 +60,12 @@ namespace WellaTor
 			graphics = new GraphicsContext (960, 544, PixelFormat.None, PixelFormat.None, MultiSampleMode.None);
 			UISystem.Initialize (graphics);
 
-            // The first scene is chosen once, from the saved sign-in state.
-            bool isLogined = SettingUtil.getInstace().isLogined();
-            if (isLogined)
-            {
-                UISystem.SetScene(new MainScene());
-            }
-            else
-            {
-                UISystem.SetScene(new LoginScene());
-            }
+            // The splash cross-fades in; when it stops, stopSceneTransition picks the login or
+            // main scene from the saved sign-in state.
+            CrossFadeTransition transition = new CrossFadeTransition(crossFadeTime, CrossFadeTransitionInterpolator.Custom);
+            transition.CustomNextSceneInterpolator = CrossFadeInterpolator;
+            transition.TransitionStopped += stopSceneTransition;
+            UISystem.SetScene(new SplashScene(), transition);
         }
         
         private static float CrossFadeInterpolator(float from, float to, float ratio)

@@ -50,6 +50,7 @@ namespace WellaTor
 		                  // whole seconds. For example, 1500 ms becomes 1.
 		                  fileModel.CreateDate = CalendarUtil.getInstance().GetSpecialTimeForMillSeconds (dateTime_)/1000;
 		                  fileModel.Path = path_;
+		                  fileModel.Size = new FileInfo(path_).Length;
 		                  fileModel.Title = IOUtil.getInstance().GetFileNameByUrl(path_, false);
 		                  Util.GetFileTypeByFileName(fileModel);
 		                  downloadedFileList.Add(fileModel);
@@ -75,6 +76,7 @@ namespace WellaTor
 		                  DateTime dateTime_ = File.GetCreationTime(path_);
 		                  fileModel.CreateDate = CalendarUtil.getInstance().GetSpecialTimeForMillSeconds (dateTime_)/1000;
 		                  fileModel.Path = path_;
+		                  fileModel.Size = new FileInfo(path_).Length;
 		                  fileModel.Title = IOUtil.getInstance().GetFileNameByUrl(path_, false);
 		                  Util.GetFileTypeByFileName(fileModel);
 		                  downloadedFileList.Add(fileModel);
@@ -100,6 +102,7 @@ namespace WellaTor
 		                  DateTime dateTime_ = File.GetCreationTime(path_);
 		                  fileModel.CreateDate = CalendarUtil.getInstance().GetSpecialTimeForMillSeconds (dateTime_)/1000;
 		                  fileModel.Path = path_;
+		                  fileModel.Size = new FileInfo(path_).Length;
 		                  fileModel.Title = IOUtil.getInstance().GetFileNameByUrl(path_, false);
 		                  Util.GetFileTypeByFileName(fileModel);
 		                  downloadedFileList.Add(fileModel);

@@ -633,6 +633,7 @@ namespace WellaTor
 			{
 				if (null == cameraToast) cameraToast = new Toast();
 				cameraToast.setText(UIStringTable.Get(UIStringID.ID_NO_CAMERA_DEVICE));
+				cameraToast.Show();
 				return;
 			}
 			
@@ -725,7 +726,12 @@ namespace WellaTor
 						(metaData) =>
 						{
 							// On success, the list is reloaded. GetFileList shows its own waiting
-							// dialog and hides it again.
+							// dialog and hides it again. The shown folder is handed back as
+							// nextFileModel, so OnUpdate keeps it instead of stepping up.
+							if (fileListStack.Count > 0) {
+								nextFileModel = fileListStack[fileListStack.Count-1];
+								fileListStack.RemoveAt(fileListStack.Count-1);
+							}
 							GetFileList(uploadPath);
 							System.Console.WriteLine("Upload img success");
 						},
@@ -1196,17 +1202,14 @@ namespace WellaTor
 				if (null == nextFileModel && fileListStack.Count > 0) {
 					int stackLen = fileListStack.Count;
 					int currIndex = stackLen-1;
-					// With one entry left, the label falls back to the root, but that entry stays
-					// on the stack.
+					// With one entry left, the label falls back to the root. Either way the top
+					// entry is removed: a stack [A, B, C] gives parent B and leaves [A, B].
 					if(currIndex == 0){
 						parentFileModel = null;
 					}else{
-						// The parent becomes the entry below the top, and the top entry is
-						// removed. For example, a stack [A, B, C] gives parent B and leaves [A,
-						// B].
 						parentFileModel = fileListStack[currIndex-1];
-						fileListStack.RemoveAt(currIndex);
 					}
+					fileListStack.RemoveAt(currIndex);
 					
 				} else {
 					parentFileModel = nextFileModel;
