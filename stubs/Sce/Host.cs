@@ -19,7 +19,7 @@ namespace Sce.PlayStation.Core
 		/// <summary>
 		/// True while a scene transition runs; no input line is taken then.
 		/// </summary>
-		public static bool InputHeld;
+		internal static bool InputHeld;
 
 		/// <summary>
 		/// The photo or camera import dialog that waits for a pick or cancel line.
@@ -30,7 +30,7 @@ namespace Sce.PlayStation.Core
 		/// Starts reading standard input on a background thread, once. The runtime's event pump
 		/// (SystemEvents.CheckEvents) calls it; tests feed lines with Feed instead.
 		/// </summary>
-		public static void StartReading()
+		internal static void StartReading()
 		{
 			if (readerStarted) return;
 			readerStarted = true;

@@ -52,7 +52,6 @@ namespace Sce.PlayStation.HighLevel.UI
 	{
 		public Dialog(Widget contentWidget, Widget backgroundWidget)
 		{
-			if (contentWidget != null) AddChildLast(contentWidget);
 		}
 
 		public DialogBackgroundStyle BackgroundStyle { get; set; }
