@@ -65,12 +65,12 @@ namespace WellaTor.Tests
 			}
 		}
 
-		public void httpCallBack(int key, string responseStr)
+		void HttpInterface.httpCallBack(int key, string responseStr)
 		{
 			answers.Add(key + ":" + (responseStr ?? "null"));
 		}
 
-		public void httpDownloadCallBack(HttpStatusCode statusCode, DownloadTaskModel model, string savePath)
+		void HttpDownloadInterface.httpDownloadCallBack(HttpStatusCode statusCode, DownloadTaskModel model, string savePath)
 		{
 			downloads.Add(new object[] { statusCode, model, savePath });
 		}
