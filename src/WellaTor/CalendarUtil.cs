@@ -107,8 +107,10 @@ namespace WellaTor
 		
 		public CultureInfo GetDateFormatByLocale() {
 			CultureInfo providerCulture = null;
-			// Both Chinese UI languages format dates with the zh-TW culture.
-			if(UIStringTable.UILanguage == UILanguage.Chinese_simple || UIStringTable.UILanguage == UILanguage.Chinese_tradition) {
+			// Simplified Chinese formats dates with the zh-CN culture, Traditional with zh-TW.
+			if(UIStringTable.UILanguage == UILanguage.Chinese_simple) {
+				providerCulture = new CultureInfo ("zh-CN");
+			} else if(UIStringTable.UILanguage == UILanguage.Chinese_tradition) {
 				providerCulture = new CultureInfo ("zh-TW");
 			} else if (UIStringTable.UILanguage == UILanguage.Janpanse) {
 				providerCulture = new CultureInfo ("ja-JP");

@@ -24,6 +24,12 @@ namespace WellaTor
 		
 		private bool hasCancelHttp = false;
 		
+		/// <summary>
+		/// The request that cancelHttp aborted; its callback still removes its partial file when a
+		/// new download has reset hasCancelHttp in the meantime.
+		/// </summary>
+		private FluentHttpRequest canceledHttpRequest;
+		
 		public static DownloadUtil getInstance()
 		{
 			if(null == _instance){
@@ -129,28 +135,31 @@ namespace WellaTor
 				httpRequest.abort();
 				httpRequest = null;
 			}
-			// The cancel flag is reset for each new download; cancelHttp sets it so the callback
-			// of an aborted request removes its partial file.
+			// The cancel flag is reset for each new download; cancelHttp sets it and keeps the
+			// aborted request, so that request's callback removes its partial file.
 			hasCancelHttp = false;
 			Util.closeStream(responseSaveStream);
 			string savePath = model.savePath;
 			Util.deleteFile(savePath);
-			responseSaveStream = File.Open(savePath,FileMode.Create);
-			httpRequest = new FluentHttpRequest()
+			// Each download keeps its own stream, so the callback of an aborted earlier request
+			// closes only its own file, never the one a newer download writes.
+			FileStream saveStream = File.Open(savePath,FileMode.Create);
+			responseSaveStream = saveStream;
+			FluentHttpRequest request = httpRequest = new FluentHttpRequest()
 				.Method("get")
 				.BaseUrl(model.url)
 				.OnResponseHeadersReceived
 				(
-					(o,e)=> e.SaveResponseIn(responseSaveStream)
+					(o,e)=> e.SaveResponseIn(saveStream)
 				);
 			httpRequest.ExecuteAsync(delegate(FluentHttpAsyncResult ar) {
 				// After a cancel the file is closed and deleted, and BadRequest is reported in
 				// place of a real status code.
-				if(hasCancelHttp){
+				if(hasCancelHttp || request == canceledHttpRequest){
 					try{
-						if(null != responseSaveStream){
-							responseSaveStream.Close();
-							responseSaveStream=null;
+						if(null != saveStream){
+							saveStream.Close();
+							saveStream=null;
 						}
 						File.Delete(savePath);
 					}catch(Exception e){
@@ -165,9 +174,9 @@ namespace WellaTor
 					//响应结果的对象
 					FluentHttpResponse response = ar.Response;
 					if(null == response || null == response.HttpWebResponse){
-						if(null != responseSaveStream){
-							responseSaveStream.Close();
-							responseSaveStream=null;
+						if(null != saveStream){
+							saveStream.Close();
+							saveStream=null;
 						}
 						if(null != downloadInterface){
 							downloadInterface.httpDownloadCallBack(HttpStatusCode.BadRequest,model,null);
@@ -175,9 +184,9 @@ namespace WellaTor
 						return;
 					}
 					if(response.HttpWebResponse.StatusCode != HttpStatusCode.OK){
-						if(null != responseSaveStream){
-							responseSaveStream.Close();
-							responseSaveStream=null;
+						if(null != saveStream){
+							saveStream.Close();
+							saveStream=null;
 						}
 						if(null != downloadInterface){
 							downloadInterface.httpDownloadCallBack(response.HttpWebResponse.StatusCode,model,null);
@@ -228,11 +237,13 @@ namespace WellaTor
 		}
 		
 		/// <summary>
-		/// Only sets the flag and aborts; the file cleanup happens inside the download callback.
+		/// Only sets the flag, keeps the request and aborts it; the file cleanup happens inside the
+		/// download callback.
 		/// </summary>
 		public void cancelHttp()
 		{
 			hasCancelHttp = true;
+			canceledHttpRequest = httpRequest;
 			Console.WriteLine("DownloadUtil cancelHttp");
 			if(httpRequest != null){
 				httpRequest.abort();

@@ -197,7 +197,7 @@ namespace WellaTor
 
 		/// <summary>
 		/// Tracks which step the next login press performs. It flips back after the second press,
-		/// so a third press starts a new request token.
+		/// or when no request token was had, so the next press starts a new request token.
 		/// </summary>
 		bool jumpToLogin = false;
 		bool isNeedJumpToBrowser = false;
@@ -257,6 +257,8 @@ namespace WellaTor
 				isNeedJumpToBrowser = true;
 			}, error => {
 				hideWaitingDialog();
+				// The next press asks for a request token again.
+				jumpToLogin = false;
 				showToast(UIStringTable.Get(UIStringID.ID_LOGIN_FAILED_REM));
 				// This reads error.Response. An error with no response would throw inside the
 				// callback.
@@ -295,13 +297,13 @@ namespace WellaTor
 			ImageBox_1.Image.Dispose();
 			ImageBox_1.Image = null;
 			ImageBox_1.Dispose();
-			Sce.PlayStation.HighLevel.UI.ImageAsset.UnloadFromCache("/Application/assets/account_page_background.png");
+			Sce.PlayStation.HighLevel.UI.ImageAsset.UnloadFromCache("/Application/assets/big_background.png");
 			Button_login.CustomImage.BackgroundNormalImage.Dispose();
 			Button_login.CustomImage.BackgroundPressedImage.Dispose();
 			Button_login.CustomImage = null;
 			Button_login.Dispose();
-			Sce.PlayStation.HighLevel.UI.ImageAsset.UnloadFromCache("/Application/assets/login_page_btn_login.png");
-			Sce.PlayStation.HighLevel.UI.ImageAsset.UnloadFromCache("/Application/assets/login_page_btn_login_press.png");
+			Sce.PlayStation.HighLevel.UI.ImageAsset.UnloadFromCache("/Application/assets/button/rect_btn8_back.png");
+			Sce.PlayStation.HighLevel.UI.ImageAsset.UnloadFromCache("/Application/assets/button/rect_btn8_back_hl.png");
 		}
 		protected override void OnUpdate(float elapsedTime) {
 			base.OnUpdate(elapsedTime);

@@ -117,10 +117,9 @@ namespace WellaTor
 				// The vertical dialog is 544 by 960, while the horizontal one is 270 by 375.
 				this.SetSize(544f, 960f);
 				this.Anchors = global::Sce.PlayStation.HighLevel.UI.Anchors.None;
-				// In the vertical layout this button sits at x -8 while the others sit at x 28, so
-				// it starts outside the dialog's left edge. It also begins at y 33, which is only
-				// 1 pixel above zoom out at y 90 once its height of 56 is added.
-				this.Button_add_bookmark.SetPosition(-8f, 33f);
+				// This button sits at x 28 like the others. It begins at y 33, which is only 1
+				// pixel above zoom out at y 90 once its height of 56 is added.
+				this.Button_add_bookmark.SetPosition(28f, 33f);
 				this.Button_add_bookmark.SetSize(214f, 56f);
 				// Vertical buttons have no anchors, so their size stays fixed if the dialog is
 				// resized.

@@ -227,22 +227,25 @@ namespace WellaTor
 			// Any existing file is deleted before writing, so a failed download never leaves the
 			// old content looking current.
 			Util.deleteFile(savePath);
-			responseSaveStream = File.Open(savePath,FileMode.Create);
+			// Each download keeps its own stream, so the callback of an aborted earlier request
+			// closes only its own file, never the one a newer download writes.
+			FileStream saveStream = File.Open(savePath,FileMode.Create);
+			responseSaveStream = saveStream;
 			httpRequest = new FluentHttpRequest()
 				.Method("get")
 				.BaseUrl(url)
 				.OnResponseHeadersReceived
 				(
-					(o,e)=> e.SaveResponseIn(responseSaveStream)
+					(o,e)=> e.SaveResponseIn(saveStream)
 				);
 			httpRequest.ExecuteAsync(delegate(FluentHttpAsyncResult ar) {
 				//响应结果的对象
 				FluentHttpResponse response = ar.Response;
 				// On failure the partial file stays on disk; only its stream is closed.
 				if(null == response || null == response.HttpWebResponse || response.HttpWebResponse.StatusCode != HttpStatusCode.OK){
-					if(null != responseSaveStream){
-						responseSaveStream.Close();
-						responseSaveStream=null;
+					if(null != saveStream){
+						saveStream.Close();
+						saveStream=null;
 					}
 					if(null != httpInterface){
 						httpInterface.httpCallBack(key,null);

@@ -387,15 +387,19 @@ namespace WellaTor
 					try {
 						byte[] rawBytes = response.RawBytes;
 						System.Console.WriteLine ("download file success" + desFilePath);
-						FileStream fileStream = new FileStream (desFilePath, FileMode.Create, FileAccess.Write);
-						fileStream.Write (rawBytes, 0, rawBytes.Length);
-						fileStream.Close();
+						using (FileStream fileStream = new FileStream (desFilePath, FileMode.Create, FileAccess.Write)) {
+							fileStream.Write (rawBytes, 0, rawBytes.Length);
+						}
 						this.FileModel.Path = desFilePath;
 						// Set only after the file is closed and Path is updated, so OnUpdate never
 						// opens a partial file.
 						currPercent = 1.0f;
 					} catch (Exception e) {
 						System.Console.WriteLine ("write file error:" + ((object)e));
+						hasDisplayedDownloadFailureRem = false;
+						resourceDownloadState = ResourceDownloadState.Failure;
+						currPercent = 0;
+						displayPercent = -1;
 					}
 				} else {
 					hasDisplayedDownloadFailureRem = false;

@@ -300,10 +300,6 @@ namespace WellaTor
 				if (txt_read_scrollPanel.PanelY == 0) {
 					//load last area Text
 					if (readTextArea [0] > 0) {
-						// PanelY is set before areaReadText replaces PanelHeight, so this offset
-						// uses the height of the window being left.
-						txt_read_scrollPanel.PanelY = -txt_read_scrollPanel.PanelHeight;
-
 						readTextArea [1] = readTextArea [0];
 
 						if (readTextArea [0] - AREA_LENGTH > 0) {
@@ -313,6 +309,9 @@ namespace WellaTor
 						}
 
 						areaReadText ();
+						// Set once areaReadText has measured the new window: its last screen, the
+						// place where Next loads the following window again.
+						txt_read_scrollPanel.PanelY = txt_read_scrollPanel.Height - txt_read_scrollPanel.PanelHeight;
 					}
 				} else {
 					txt_read_scrollPanel.PanelY = txt_read_scrollPanel.PanelY + onePageHeight;
@@ -327,7 +326,7 @@ namespace WellaTor
 				if (txt_read_scrollPanel.PanelY - txt_read_scrollPanel.Height <= -txt_read_scrollPanel.PanelHeight) {
 					//continue read
 					
-					if (readTextArea [1] > readText.Length) {
+					if (readTextArea [1] >= readText.Length) {
 						return;
 					}
 					
@@ -427,7 +426,7 @@ namespace WellaTor
 		}
 		
 		/// <summary>
-		/// Removes the labels of the previous window from the panel, then rebuilds the labels for
+		/// Removes and disposes the labels of the previous window, then rebuilds the labels for
 		/// the current readTextArea. It also sets the panel's scrollable height to the total height
 		/// of those labels.
 		/// </summary>
@@ -435,6 +434,7 @@ namespace WellaTor
 			if(null != txtContentLabelList){
 				foreach (Label l in txtContentLabelList) {
 					txt_read_scrollPanel.RemoveChild(l);
+					l.Dispose();
 				}
 			}
 			

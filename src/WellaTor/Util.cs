@@ -23,17 +23,13 @@ namespace WellaTor
 		
 		/// <summary>
 		/// Sets FileType and FileContentType from the extension of the model's Title. The matches
-		/// are exact and case-sensitive, as in MainScene.GetFileList; no extension counts as a
-		/// folder.
+		/// are exact and case-sensitive, as in MainScene.GetFileList; a file without an extension
+		/// is OTHER.
 		/// </summary>
 		public static void GetFileTypeByFileName(FileModel model)
 		{
 			string ext = Path.GetExtension(model.Title);
 			switch (ext) {
-				case "":
-					model.FileContentType = FileContentType.Folder;
-					model.FileType = FileType.Folder;
-					break;
 				case ".png":
 					model.FileContentType = FileContentType.Photo;
 					model.FileType = FileType.PNG;

@@ -804,11 +804,11 @@ namespace WellaTor
 							// The whole response is held in memory and written in one go.
 							// FileMode.Create overwrites any partial earlier file.
 							Byte[]  bag=response.RawBytes;
-							FileStream file =new FileStream(desFilePath,FileMode.Create,FileAccess.Write);
-							file.Write(bag,0,bag.Length);
-							file.Close();
-							// This value is what OnUpdate watches, so if the write throws, the
-							// text download never finishes.
+							using(FileStream file =new FileStream(desFilePath,FileMode.Create,FileAccess.Write)){
+								file.Write(bag,0,bag.Length);
+							}
+							// This value is what OnUpdate watches; if the write throws, the catch
+							// below reports the failure instead.
 							this.currTxtPercent = 1;
 							if(null != downloadTextFileModel)
 							{
@@ -819,6 +819,11 @@ namespace WellaTor
 							}
 						}catch(Exception e){
 							System.Console.WriteLine("write file error:"+e);
+							downloadTextFileModel = null;
+							hasDisplayedDownloadTextFailedRem = false;
+							this.txtResourceDownloadState = ResourceDownloadState.Failure;
+							this.currTxtPercent = 0;
+							this.displayTxtPercent = -1;
 						}
 					},
 				(error) =>
@@ -992,9 +997,9 @@ namespace WellaTor
 						// becomes 1500000000.
 						model.CreateDate = CalendarUtil.getInstance().GetSpecialTimeForMillSeconds(entry.ModifiedDate)/1000;
 						String ext = entry.Extension;
-						// An empty extension counts as a folder. The other matches are exact and
-						// case-sensitive, so ".JPG" becomes OTHER.
-						if(ext.Equals("")){
+						// Folders are told by Is_Dir, so a file without an extension is OTHER. The
+						// other matches are exact and case-sensitive, so ".JPG" becomes OTHER.
+						if(entry.Is_Dir){
 							model.FileContentType = FileContentType.Folder;
 							model.FileType = FileType.Folder;
 						}else if(ext.Equals(".png")){
@@ -1075,11 +1080,11 @@ namespace WellaTor
 						hideWaitingDialog();
 						try{
 							Byte[]  bag=response.RawBytes;
-							FileStream file =new FileStream(desFilePath,FileMode.Create,FileAccess.Write);
-							file.Write(bag,0,bag.Length);
-							file.Close();
-							// If writing the file throws, this line is skipped, the state stays
-							// Downloading, and further MP3 taps only show the toast.
+							using(FileStream file =new FileStream(desFilePath,FileMode.Create,FileAccess.Write)){
+								file.Write(bag,0,bag.Length);
+							}
+							// If writing the file throws, this line is skipped and the catch below
+							// reports the failure.
 							this.currPercent = 1; 
 							if(null != downloadFileModel)
 							{
@@ -1089,6 +1094,11 @@ namespace WellaTor
 							}
 						}catch(Exception e){
 							System.Console.WriteLine("write file error:"+e);
+							downloadFileModel = null;
+							hasDisplayedDownloadAudioFailedRem = false;
+							this.audioResourceDownloadState = ResourceDownloadState.Failure;
+							this.currPercent = 0;
+							this.displayPercent = -1;
 						}
 					},
 				(error) =>
@@ -1308,7 +1318,7 @@ namespace WellaTor
 			ImageBox_1.Image = null;
 			ImageBox_1.Dispose();
 			
-			ImageAsset.UnloadFromCache("/Application/assets/main_page_top_bar.png");
+			ImageAsset.UnloadFromCache("/Application/assets/topbar_back.png");
 			
 			if (null != ImageBox_3.Image) ImageBox_3.Image.Dispose();
 			ImageBox_3.Image = null;
@@ -1333,8 +1343,8 @@ namespace WellaTor
 			Button_log_out.CustomImage = null;
 			Button_log_out.Dispose();
 			
-			ImageAsset.UnloadFromCache("/Application/assets/account_btn_log_out.png");
-			ImageAsset.UnloadFromCache("/Application/assets/account_btn_log_out_press.png");
+			ImageAsset.UnloadFromCache("/Application/assets/logout_btn.png");
+			ImageAsset.UnloadFromCache("/Application/assets/logout_btn_hl.png");
 			
 			if (null != Button_music_stop.CustomImage)
 			{

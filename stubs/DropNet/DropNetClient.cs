@@ -217,6 +217,7 @@ namespace DropNet
 			metaData.Size = FormatSize(isFolder ? 0 : ((FileInfo)entry).Length);
 			metaData.ModifiedDate = entry.LastWriteTime;
 			metaData.Extension = isFolder ? "" : Path.GetExtension(accountPath);
+			metaData.Is_Dir = isFolder;
 			return metaData;
 		}
 

@@ -142,6 +142,48 @@ namespace WellaTor.Tests
 			Assert.Equal("10:null", Answer());
 		}
 
+		/// <summary>
+		/// Runs the action while queued work holds every pool thread, so the answer of a request
+		/// that the action aborts comes only after the action has returned.
+		/// </summary>
+		static void WhileThePoolIsHeld(Action action)
+		{
+			ManualResetEventSlim hold = new ManualResetEventSlim();
+			for (int i = 0; i < 64; i++) ThreadPool.QueueUserWorkItem(_ => hold.Wait());
+			try {
+				action();
+			} finally {
+				hold.Set();
+			}
+		}
+
+		[Fact]
+		public void AnAbortedDownloadsLateAnswerLeavesTheNextDownloadItsFile()
+		{
+			// /slow holds the server, so the next download waits until the test lets it go.
+			NetworkUtil network = NetworkUtil.getInstance();
+			network.downloadFile("/Documents/first.bin", url + "slow", 11, this);
+			Thread.Sleep(200);
+			WhileThePoolIsHeld(() => network.downloadFile("/Documents/second.bin", url + "file", 12, this));
+			Assert.Equal("11:null", Answer());
+			slow.Set();
+			Assert.Equal("12:/Documents/second.bin", Answer());
+			Assert.Equal(100, new FileInfo("/Documents/second.bin").Length);
+
+			slow.Reset();
+			DownloadUtil downloader = DownloadUtil.getInstance();
+			downloader.downloadFile(new DownloadTaskModel { url = url + "slow", savePath = "/Documents/first.bin" }, this);
+			Thread.Sleep(200);
+			DownloadTaskModel next = new DownloadTaskModel { url = url + "file", savePath = "/Documents/second.bin" };
+			WhileThePoolIsHeld(() => downloader.downloadFile(next, this));
+			Assert.Null(Download()[2]);
+			slow.Set();
+			object[] done = Download();
+			Assert.Same(next, done[1]);
+			Assert.Equal("/Documents/second.bin", done[2]);
+			Assert.Equal(100, new FileInfo("/Documents/second.bin").Length);
+		}
+
 		[Fact]
 		public void DownloadUtilSavesATaskAndAnswersStatusAndPath()
 		{

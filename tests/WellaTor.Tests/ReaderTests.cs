@@ -43,10 +43,17 @@ namespace WellaTor.Tests
 				Assert.Contains("\"" + text.Substring(5000, 20), next);
 				Assert.DoesNotContain("\"Line 001:", next);
 
-				// At its top, Previous loads the window before, placed at its bottom.
+				// At the bottom of the last window, Next stays there.
+				string last = app.Input("tap Button_page_next", "tap Button_page_next", "tap Button_page_next", "tap Button_page_next");
+				Assert.Equal("-1410", PanelY(last));
+				Assert.Contains("\"" + text.Substring(5000, 20), last);
+
+				// At its top, Previous loads the window before, placed with its last screen shown:
+				// the 480 high view ends at the bottom of the 2575 high panel.
+				app.Input("tap Button_page_prev", "tap Button_page_prev", "tap Button_page_prev");
 				string previous = app.Input("tap Button_page_prev");
 				Assert.Contains("\"Line 001:", previous);
-				Assert.NotEqual("0", PanelY(previous));
+				Assert.Equal("-2095", PanelY(previous));
 
 				Assert.StartsWith("== MainScene", app.Input("tap Button_back"));
 			}

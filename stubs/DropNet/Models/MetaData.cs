@@ -34,6 +34,8 @@ namespace DropNet.Models
 		/// </summary>
 		public string Extension { get; set; }
 
+		public bool Is_Dir { get; set; }
+
 		public List<MetaData> Contents { get; set; }
 	}
 }
